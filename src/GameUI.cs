@@ -57,6 +57,7 @@ public class GameUI : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        scorestextInGame.text = GlobalStatsLib.GlobalStats.Scores.ToString();
         if (shakeText.gameObject.activeSelf)
         {
             shakeText.color = new Color(1, 1, 1, Mathf.PingPong(Time.time, 0.8f) + 0.2f);

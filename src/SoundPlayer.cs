@@ -24,5 +24,6 @@ public class SoundPlayer : MonoBehaviour
 
     public static void PlayClick()
     {
+        Instance.audioSource.Play();
     }
 }
