@@ -91,7 +91,7 @@ namespace UnityEngine
         public static void DeleteAll()
         {
             prefs = new Dictionary<string, string>();
-            System.IO.File.Delete(File);
+            if (System.IO.File.Exists(File)) System.IO.File.Delete(File);
         }
     }
 
