@@ -174,7 +174,6 @@ namespace UnityEngine
                 value?.children.Add(this);
             }
         }
-        public void SetParent(Transform p) => parent = p;
         public Transform root => parent == null ? this : parent.root;
 
         public Vector3 position
@@ -190,8 +189,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public int GetSiblingIndex() => parent == null ? 0 : parent.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {

@@ -217,7 +217,7 @@ namespace UnityEngine
     {
         protected readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args) => this.className = className;
+        public AndroidJavaObject(string className) => this.className = className;
 
         public override string ToString() => className;
     }

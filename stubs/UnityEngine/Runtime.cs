@@ -17,7 +17,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
     }
 
-    public enum KeyCode { None, Escape, F }
+    public enum KeyCode { Escape, F }
 
     public static class Input
     {
