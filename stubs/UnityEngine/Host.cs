@@ -23,7 +23,7 @@ namespace UnityEngine
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static int fixedSteps;
 
-        public static string sceneName { get; private set; }
+        internal static string sceneName { get; private set; }
         public static bool running => !Application.quitRequested;
 
         /// <summary>Registers the builder that SceneManager.LoadScene(name) runs.</summary>

@@ -134,7 +134,7 @@ namespace UnityEngine
         double until;
 
         internal bool Ready => Host.frameCount > frame && Time.time >= until &&
-            !(routine.Current is CustomYieldInstruction c && c.keepWaiting) && !(routine.Current is Coroutine co && !co.done);
+            !(routine.Current is CustomYieldInstruction c && c.keepWaiting);
 
         internal void Step()
         {
