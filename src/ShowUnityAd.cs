@@ -43,7 +43,10 @@ public class ShowUnityAd : MonoBehaviour
         options.resultCallback = AdCallbackhandler;
 
         if (Advertisement.IsReady(ZoneID))
+        {
             Advertisement.Show(ZoneID, options);
+            StartCoroutine(WaitForAd());
+        }
         else
             NativeFeatues.inst.ShowLongToast(Localization.inst.GetString("ErrAds"));
 
@@ -61,7 +64,10 @@ public class ShowUnityAd : MonoBehaviour
         options.resultCallback = AdCallbackhandlerIndex;
 
         if (Advertisement.IsReady(ZoneID))
+        {
             Advertisement.Show(ZoneID, options);
+            StartCoroutine(WaitForAd());
+        }
         else
             NativeFeatues.inst.ShowLongToast(Localization.inst.GetString("ErrAds"));
 
@@ -101,6 +107,7 @@ public class ShowUnityAd : MonoBehaviour
 
     private void UnlockObjeckts()
     {
+        PlayerPrefs.SetInt("Drink_" + indexElement.ToString("D2"), 1);
     }
 
     private void ADSSetParams()

@@ -103,14 +103,30 @@ public class UnlockTests : GameTest
         Assert.Equal(0, GlobalStats.Scores);
     }
 
+    [Theory]
+    [InlineData(null, false)]
+    [InlineData("skipped", true)]
+    public void AFinishedUnlockAdUnlocksItsDrinkForTheNextSelectAndPaysNoCoins(string ads, bool locked)
+    {
+        Environment.SetEnvironmentVariable("ADS", ads);
+        Load("Start");
+        ShowUnityAd.inst.ShowAdUnlock(1);
+        Host.Run(0.1f);
+        Load("Select");
+        Assert.Equal(locked, LockOf("Drink_01").activeSelf);
+        Assert.True(LockOf("Drink_02").activeSelf);
+        Assert.Equal(0, GlobalStats.Scores);
+    }
+
     [Fact]
-    public void AnUnlockAdPaysNoCoins()
+    public void TheGameStandsStillWhileAnAdShows()
     {
         Load("Start");
-        ShowUnityAd.inst.ShowAdUnlock(3);
-        Host.Run(0.1f);
-        Assert.Contains("Ad shows", Printed);
-        Assert.Equal(0, GlobalStats.Scores);
+        Play("click Coins");
+        Assert.Equal(0f, Time.timeScale);
+        Play("run 0.1");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(50, GlobalStats.Scores);
     }
 
     [Fact]

@@ -55,7 +55,7 @@ namespace UnityEngine
         {
             Awaken();
             frameCount++;
-            Time.deltaTime = 1 / 60f;
+            Time.deltaTime = 1 / 60f * Time.timeScale;
             Time.now += Time.deltaTime;
             Each("Start", c => !c.started && (c.started = true));
             while ((fixedSteps + 1) * (double)Time.fixedDeltaTime <= Time.now + 1e-6)
@@ -269,6 +269,7 @@ namespace UnityEngine
             pendingScene = sceneName = null;
             frameCount = fixedSteps = 0;
             Time.now = 0;
+            Time.timeScale = 1;
             Input.acceleration = new Vector3(0, -1, 0);
             Application.quitRequested = false;
             PlayerPrefs.DeleteAll();
