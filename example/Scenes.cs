@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    // popFruitHanddler.MaxFruitCount + 1 of each kind.
+    // More than popFruitHanddler.MaxFruitCount of each kind.
     const int PoolSize = 11;
     static readonly string[][] drinkFruits = { new[] { "Lemon", "Mint" }, new[] { "Lime", "Ice" }, new[] { "Orange", "Cherry" } };
 

@@ -6,6 +6,7 @@ public class CamTranslater : MonoBehaviour {
 
     public Quaternion baseRotation;
     private Coroutine changer;
+    private WebCamTexture forwardCam;
 
     void Awake () {
         
@@ -24,7 +25,7 @@ public class CamTranslater : MonoBehaviour {
             if (!devices[i].isFrontFacing) nameBackFacing = devices[i].name;
         }
         // Screen size and 60 fps are requests, and the device may deliver other values.
-        WebCamTexture forwardCam = new WebCamTexture(nameBackFacing, Screen.width, Screen.height, 60);
+        forwardCam = new WebCamTexture(nameBackFacing, Screen.width, Screen.height, 60);
         forwardCam.Play();
         NativeCameraLiveFeed.texture = forwardCam;
         changer = StartCoroutine(Changer(forwardCam));
@@ -33,6 +34,7 @@ public class CamTranslater : MonoBehaviour {
     {
         if (changer != null) StopCoroutine(changer);
         changer = null;
+        if (forwardCam != null) { forwardCam.Stop(); Destroy(forwardCam); }
     }
     IEnumerator Changer(WebCamTexture text = null)
     {

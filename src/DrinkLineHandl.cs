@@ -31,7 +31,7 @@ public class DrinkLineHandl : MonoBehaviour
        
         while(true)
         {
-            spRender.sprite = sprites[index];
+            spRender.sprite = sprites[index % sprites.Count];
 
             index ++;
             if (index >= sprites.Count)

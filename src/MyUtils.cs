@@ -17,7 +17,7 @@ public static class MyUtils
     {
         if (list.Count < 1)
             return null;
-        return list.FirstOrDefault(s => s.clip.name == name);
+        return list.FirstOrDefault(s => s.clip != null && s.clip.name == name);
     }
 
     public static AudioSource GetEmptySrc(this ICollection<AudioSource> list)

@@ -13,7 +13,7 @@ public class SelectItemButton : MonoBehaviour, IPointerDownHandler, IPointerUpHa
             if (image.sprite != null)
             {
                 float imageRatio = image.sprite.rect.width / image.sprite.rect.height;
-                image.rectTransform.sizeDelta = new Vector2(imageRatio * image.rectTransform.sizeDelta.x, image.rectTransform.sizeDelta.y);
+                image.rectTransform.sizeDelta = new Vector2(imageRatio * image.rectTransform.sizeDelta.y, image.rectTransform.sizeDelta.y);
             }
         }
     }

@@ -45,9 +45,8 @@ public class popFruitHanddler : MonoBehaviour
 
     public void Inst(GameObject newObj, TipeAddingScores isDouble, double stockScores, bool isIce = false)
     {
-        // The check is strictly greater than: with MaxFruitCount 10, a call at count 10 still
-        // spawns an eleventh.
-        if (GameUI.Instance.ReturnList.Count > MaxFruitCount) return; // проверка на МаксФрукт
+        // With MaxFruitCount 10, a call at count 10 spawns nothing.
+        if (GameUI.Instance.ReturnList.Count >= MaxFruitCount) return; // проверка на МаксФрукт
 
         var drink = FindObjectOfType<Drink>(); // нахождение напитка
 

@@ -27,8 +27,8 @@ public class rawBtn : MonoBehaviour {
         RawImage BackgroundTexture = GetComponent<RawImage>();
         if (BackgroundTexture.texture != null)
         {
-            // The old texture is detached and stopped before a new default-device WebCamTexture
-            // replaces it.
+            // The old texture is detached, stopped and destroyed before a new default-device
+            // WebCamTexture replaces it.
             BackgroundTexture.texture = null;
         }
         if (CameraTexture != null)
@@ -41,6 +41,7 @@ public class rawBtn : MonoBehaviour {
 
         if (CameraTexture != null)
         {
+            Destroy(CameraTexture);
             CameraTexture = null;
         }
         CameraTexture = new WebCamTexture();

@@ -99,7 +99,7 @@ public class GlassTests : GameTest
     }
 
     [Fact]
-    public void NoMoreThanMaxFruitCountPlusOneAreListedAndAnEmptyGlassSoundsEmpty()
+    public void NoMoreThanMaxFruitCountAreListedAndAnEmptyGlassSoundsEmpty()
     {
         var drink = EnterGame(0);
         var handler = popFruitHanddler.inst;
@@ -110,7 +110,7 @@ public class GlassTests : GameTest
         handler.Inst(Fruits.Get("Lime"), TipeAddingScores.none, 0);
         Assert.True(SoundController.Instance.src.GetElementAtName("coktail_empty").isPlaying);
         for (int i = 0; i < 3; i++) handler.Inst(Fruits.Get("Lime"), TipeAddingScores.none, 0);
-        Assert.Equal(3, GameUI.Instance.ReturnList.Count);
+        Assert.Equal(2, GameUI.Instance.ReturnList.Count);
     }
 
     [Fact]
@@ -129,6 +129,7 @@ public class GlassTests : GameTest
         var drink = EnterGame(1);
         var bubbles = drink.GetComponentsInChildren<ParticleSystem>()[0];
         var line = drink.GetComponentsInChildren<DrinkLineHandl>()[0];
+        line.sodaSpries.AddRange(Enumerable.Repeat(line.sodaSpries[0], 30));
         Play("run 0.6");
         Assert.True(Drink.isSoda);
         Assert.True(bubbles.isPlaying);

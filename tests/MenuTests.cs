@@ -65,6 +65,9 @@ public class MenuTests : GameTest
         button.OnPointerUp(new PointerEventData());
         Assert.Equal(0.9f, image.color.r, 3);
         Assert.Equal(0.9f, lockImage.color.r, 3);
+        image.rectTransform.sizeDelta = new Vector2(100, 100);
+        button.sprite = button.sprite = Sprite.Create(new Texture2D(2, 1), new Rect(0, 0, 2, 1), default);
+        Assert.Equal(new Vector2(200, 100), image.rectTransform.sizeDelta);
     }
 
     [Fact]

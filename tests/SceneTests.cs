@@ -54,6 +54,8 @@ public class SceneTests : GameTest
         Assert.Equal(1080f / 1920, go.GetComponent<AspectRatioFitter>().aspectRatio, 3);
         Assert.Equal(0, go.transform.localEulerAngles.z, 3);
         Assert.Equal(new Rect(0, 0, 1, 1), go.GetComponent<GUITexture>().pixelInset);
+        go.SetActive(false);
+        Assert.False(camera.isPlaying);
     }
 
     [Fact]

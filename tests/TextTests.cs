@@ -141,6 +141,7 @@ public class TextTests : GameTest
         (sources[0].clip, sources[1].clip) = (AudioClip.Create("a", 44100, 1, 44100, false), AudioClip.Create("b", 44100, 1, 44100, false));
         sources[0].Play();
         Assert.Same(sources[1], sources.GetElementAtName("b"));
+        Assert.Null(sources.GetElementAtName("c"));
         Assert.Same(sources[2], sources.GetEmptySrc());
         Assert.Same(sources[1], sources.GetNotPlaying());
         Assert.Null(new List<AudioSource>().GetNotPlaying());

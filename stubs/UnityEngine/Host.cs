@@ -170,7 +170,11 @@ namespace UnityEngine
                 c.gameObject.components.Remove(c);
                 return;
             }
-            var go = (GameObject)o;
+            if (!(o is GameObject go))
+            {
+                o.destroyed = true;
+                return;
+            }
             if (go.live && go.activeInHierarchy) Propagate(go, false);
             Bury(go);
             go.transform.parent = null;
