@@ -45,8 +45,8 @@ public class CamTranslater : MonoBehaviour {
             int cwNeeded = text.videoRotationAngle;
             int ccwNeeded = -cwNeeded;
             if (text.videoVerticallyMirrored) ccwNeeded += 180;
-            GetComponent<RectTransform>().localEulerAngles = new Vector3(0f, 0f, (float)ccwNeeded);
-            float videoRatio = (float)text.width / (float)text.height;
+            GetComponent<RectTransform>().localEulerAngles = new Vector3(0f, 0f, ccwNeeded);
+            float videoRatio = (float)text.width / text.height;
             GetComponent<AspectRatioFitter>().aspectRatio = videoRatio;
             if (text.videoVerticallyMirrored) GetComponent<GUITexture>().pixelInset = new Rect(1, 0, -1, 1);
             else GetComponent<GUITexture>().pixelInset = new Rect(0, 0, 1, 1);

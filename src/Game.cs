@@ -49,7 +49,7 @@ public class Game : MonoBehaviour
     {
         yield return null;
 
-        drink = (Instantiate(Resources.Load<GameObject>("Prefabs/Items/Drink_" + itemIndex.ToString("D2")), new Vector3(0f, 0f, 200f), Quaternion.identity)).GetComponent<Drink>();
+        drink = Instantiate(Resources.Load<GameObject>("Prefabs/Items/Drink_" + itemIndex.ToString("D2")), new Vector3(0f, 0f, 200f), Quaternion.identity).GetComponent<Drink>();
     }
 
     void UPDbackAndCam()
@@ -58,7 +58,7 @@ public class Game : MonoBehaviour
         float camY = halfCamY * 2;
         float camX = camY * Camera.main.aspect;
         if (bgRenderer.bounds.size.x < camX) {
-			Camera.main.orthographicSize = (halfCamY * bgRenderer.bounds.size.x / camX);
+			Camera.main.orthographicSize = halfCamY * bgRenderer.bounds.size.x / camX;
 			Camera.main.transform.position = new Vector3 (0, Camera.main.orthographicSize - halfCamY, 0);
 		}
         bgRenderer.gameObject.SetActive(false);

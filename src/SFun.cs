@@ -24,7 +24,7 @@ public class SFun {
         Transform ts = fromGameObject.transform.parent;
         for (int i = 0; i < count; i++)
         {
-            ts = ts.transform.parent;
+            ts = ts.parent;
         }
         return ts.gameObject;
 

@@ -122,7 +122,7 @@ public class rawBtn : MonoBehaviour {
         GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, rotationLayerShift);
 
         // For example, 1280 by 720 gives an aspect ratio of about 1.78 for the fitter.
-        float videoRatio = (float)CameraTexture.width / (float)CameraTexture.height;
+        float videoRatio = (float)CameraTexture.width / CameraTexture.height;
         GetComponent<AspectRatioFitter>().aspectRatio = videoRatio;
         if (CameraTexture.videoVerticallyMirrored)
         {
