@@ -336,8 +336,7 @@ public class Drink : MonoBehaviour
         {
             if(!isC_thing && !isEmpty)
             {
-                var thss = GameObject.FindObjectsOfType<Thing>();
-                if(thss.Length > 0)
+                if(GameObject.FindObjectsOfType<Thing>().Length > 0)
                 {
                     isC_thing = true;
                 }

@@ -36,26 +36,22 @@ public static class MyUtils
     
     public static void ToGray(this Image img, float time)
     {
-        var color = img.color;
-        img.color = Color.Lerp(Color.gray, color, time);
+        img.color = Color.Lerp(Color.gray, img.color, time);
     }
 
     public static void ToWhite(this Image img, float time)
     {
-        var color = img.color;
-        img.color = Color.Lerp(Color.white, color, time);
+        img.color = Color.Lerp(Color.white, img.color, time);
     }
 
     public static void ToColor(this Image img, Color color, float time)
     {
-        var ncolor = img.color;
-        img.color = Color.Lerp(color, ncolor, time);
+        img.color = Color.Lerp(color, img.color, time);
     }
 
     public static void SaveBool(string name, bool value)
     {
-        int writeVar = (value == true ? 1 : 0);
-        PlayerPrefs.SetInt(name, writeVar);
+        PlayerPrefs.SetInt(name, value ? 1 : 0);
     }
 
     public static bool LoadBool(string name)
@@ -65,7 +61,6 @@ public static class MyUtils
             SaveBool(name, false);
             return false;
         }
-        int readVar = PlayerPrefs.GetInt(name);
-        return (readVar == 1 ? true : false);
+        return PlayerPrefs.GetInt(name) == 1;
     }
 }

@@ -9,7 +9,7 @@ public class popupOpenner : MonoBehaviour
 
     public GameObject ObjPOPUP;
 
-    bool status { get { return ObjPOPUP.activeSelf; } set { ObjPOPUP.SetActive(value ? true : false); } }
+    bool status { get { return ObjPOPUP.activeSelf; } set { ObjPOPUP.SetActive(value); } }
 
     void Start()
     {

@@ -78,7 +78,6 @@ public class rawBtn : MonoBehaviour {
         // This returns true only when permission is already granted. Otherwise start is left to
         // the callbacks.
         if (UniAndroidPermission.IsPermitted(AndroidPermission.CAMERA)) return true;
-        var rtn = false;
         UniAndroidPermission.RequestPremission(AndroidPermission.CAMERA,
             () =>
             {
@@ -90,9 +89,8 @@ public class rawBtn : MonoBehaviour {
                 // On denial the object deactivates, so OnDisable stops any texture and clears
                 // isEnable.
                 gameObject.SetActive(false);
-                rtn = false;
             });
-        return rtn;
+        return false;
     }
 
     //выключает камеру
