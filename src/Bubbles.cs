@@ -26,7 +26,7 @@ public class Bubbles : MonoBehaviour {
         // The tagged objects form a fixed pool that is hidden here and reused. No bubble is ever
         // created.
         var glares   = Observable.Return(GameObject.FindGameObjectsWithTag(tag)).SelectMany(_=>_.ToObservable());
-        glares.Subscribe(rt => { rt.gameObject.SetActive(false); });
+        glares.Subscribe(go => { go.SetActive(false); });
 
         // StartWith runs the first cycle without waiting for an enable. Each interval stops on
         // disable, and its completion kills every DOTween tween.
@@ -35,7 +35,7 @@ public class Bubbles : MonoBehaviour {
             .SelectMany(_ =>
                 Observable.Interval(TimeSpan.FromMilliseconds(interval)).DoOnCompleted(() => DOTween.KillAll()).TakeUntilDisable(this))
             .SelectMany(_ => Observable.Timer(TimeSpan.FromMilliseconds(UnityEngine.Random.Range(0, 4000))))
-            .SelectMany(_ => glares.Where(rt => !rt.activeSelf).Take(1))
+            .SelectMany(_ => glares.Where(go => !go.activeSelf).Take(1))
             .Subscribe(go =>
             {
                 go.SetActive(true);

@@ -36,23 +36,23 @@ public class CamTranslater : MonoBehaviour {
         changer = null;
         if (forwardCam != null) { forwardCam.Stop(); Destroy(forwardCam); }
     }
-    IEnumerator Changer(WebCamTexture text = null)
+    IEnumerator Changer(WebCamTexture texture = null)
     {
         while (true)
         {
             // Counter-rotates by the reported angle so the image stays upright. A mirrored feed
             // adds 180: an angle of 90 gives 90.
-            int cwNeeded = text.videoRotationAngle;
+            int cwNeeded = texture.videoRotationAngle;
             int ccwNeeded = -cwNeeded;
-            if (text.videoVerticallyMirrored) ccwNeeded += 180;
+            if (texture.videoVerticallyMirrored) ccwNeeded += 180;
             GetComponent<RectTransform>().localEulerAngles = new Vector3(0f, 0f, ccwNeeded);
-            float videoRatio = (float)text.width / text.height;
+            float videoRatio = (float)texture.width / texture.height;
             GetComponent<AspectRatioFitter>().aspectRatio = videoRatio;
-            if (text.videoVerticallyMirrored) GetComponent<GUITexture>().pixelInset = new Rect(1, 0, -1, 1);
+            if (texture.videoVerticallyMirrored) GetComponent<GUITexture>().pixelInset = new Rect(1, 0, -1, 1);
             else GetComponent<GUITexture>().pixelInset = new Rect(0, 0, 1, 1);
             yield return new WaitForSeconds(0.001f);
             // Each pass rebuilds from baseRotation, so the y turn does not accumulate.
-            transform.rotation = baseRotation * Quaternion.AngleAxis(text.videoRotationAngle, Vector3.up);
+            transform.rotation = baseRotation * Quaternion.AngleAxis(texture.videoRotationAngle, Vector3.up);
         }
     }
 }

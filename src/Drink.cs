@@ -317,10 +317,10 @@ public class Drink : MonoBehaviour
         {
             if (!addedScores)
             {
-                GlobalStatsLib.GlobalStats.Scores += isC_thing ? 1 : 3;
+                GlobalStatsLib.GlobalStats.Scores += hasThings ? 1 : 3;
                 addedScores = true;
             }
-            isC_thing = false;
+            hasThings = false;
 
             if (isShaked)
             {
@@ -334,11 +334,11 @@ public class Drink : MonoBehaviour
         }
         else
         {
-            if(!isC_thing && !isEmpty)
+            if(!hasThings && !isEmpty)
             {
                 if(GameObject.FindObjectsOfType<Thing>().Length > 0)
                 {
-                    isC_thing = true;
+                    hasThings = true;
                 }
             }
             addedScores = false;
@@ -412,5 +412,5 @@ public class Drink : MonoBehaviour
 
     #endregion
 
-    private bool isC_thing = false;
+    private bool hasThings = false;
 }

@@ -35,7 +35,7 @@ public class Game : MonoBehaviour
     void Start()
     {
         UPDbackAndCam();
-        StartCoroutine(Wt());
+        StartCoroutine(CreateDrink());
         
         Drink.isFilling
             .Skip(1)
@@ -45,7 +45,7 @@ public class Game : MonoBehaviour
             .AddTo(this);
     }
 
-    IEnumerator Wt()
+    IEnumerator CreateDrink()
     {
         yield return null;
 

@@ -21,12 +21,12 @@ public class SFun {
     /// </summary>
     public static GameObject getParentGameObject(GameObject fromGameObject, int count)
     {
-        Transform ts = fromGameObject.transform.parent;
+        Transform parent = fromGameObject.transform.parent;
         for (int i = 0; i < count; i++)
         {
-            ts = ts.parent;
+            parent = parent.parent;
         }
-        return ts.gameObject;
+        return parent.gameObject;
 
     }
     public static Texture2D textureFromSprite(Sprite sprite)
@@ -35,14 +35,14 @@ public class SFun {
         // its pixels are copied into a new texture.
         if (sprite.rect.width != sprite.texture.width)
         {
-            Texture2D newText = new Texture2D((int)sprite.rect.width, (int)sprite.rect.height);
+            Texture2D newTexture = new Texture2D((int)sprite.rect.width, (int)sprite.rect.height);
             Color[] newColors = sprite.texture.GetPixels((int)sprite.textureRect.x,
                                                           (int)sprite.textureRect.y,
                                                           (int)sprite.textureRect.width,
                                                           (int)sprite.textureRect.height);
-            newText.SetPixels(newColors);
-            newText.Apply();
-            return newText;
+            newTexture.SetPixels(newColors);
+            newTexture.Apply();
+            return newTexture;
         }
         else
             return sprite.texture;

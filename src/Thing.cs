@@ -3,7 +3,7 @@ using GlobalStatsLib;
 
 public class Thing : MonoBehaviour
 {
-    private Drink drnk;
+    private Drink drink;
     private bool empty;
     private float timer;
     private float time = 3f;
@@ -21,7 +21,7 @@ public class Thing : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        drnk = FindObjectOfType<Drink>();
+        drink = FindObjectOfType<Drink>();
     }
 
 	void FixedUpdate ()
@@ -35,17 +35,17 @@ public class Thing : MonoBehaviour
 
     void Update()
     {
-        if (drnk.isEmpty && !empty)
+        if (drink.isEmpty && !empty)
         {
             timer = Time.time;
             empty = true;
         }
-        else if (drnk.isEmpty && empty && Time.time > (timer + time))
+        else if (drink.isEmpty && empty && Time.time > (timer + time))
         {
             scoresAdded = 0;
 
         }
-        else if (!drnk.isEmpty)
+        else if (!drink.isEmpty)
         {
             scoresAdded = tempScores;
             empty = false;

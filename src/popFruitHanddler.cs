@@ -43,7 +43,7 @@ public class popFruitHanddler : MonoBehaviour
     {
     }
 
-    public void Inst(GameObject newObj, TipeAddingScores isDouble, double stockScores, bool isIce = false)
+    public void Inst(GameObject newObj, TipeAddingScores scoresType, double stockScores, bool isIce = false)
     {
         // With MaxFruitCount 10, a call at count 10 spawns nothing.
         if (GameUI.Instance.ReturnList.Count >= MaxFruitCount) return; // проверка на МаксФрукт
@@ -56,7 +56,7 @@ public class popFruitHanddler : MonoBehaviour
             Random.Range(drink.LeftBordToCreate.position.y, drink.RightBordToCreate.position.y),
             newObj.transform.position.z);
 
-        switch (isDouble)
+        switch (scoresType)
         {
             case TipeAddingScores.none:
                 newObj.GetComponent<Thing>().SetUpScores(0, drink.isEmpty);
@@ -69,7 +69,7 @@ public class popFruitHanddler : MonoBehaviour
                 newObj.GetComponent<Thing>().SetUpScores(stockScores + 1, drink.isEmpty);
                 break;
             default:
-                throw new ArgumentOutOfRangeException("isDouble", isDouble, null);
+                throw new ArgumentOutOfRangeException("scoresType", scoresType, null);
         }
         // Stacking happens before the sound and the drop event, so subscribers see the new object
         // already listed.

@@ -4,7 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Camera feed background. isEnable is true only while a WebCamTexture started by Wt is playing.
+/// Camera feed background. isEnable is true only while a WebCamTexture started by PlayCamera is
+/// playing.
 /// </summary>
 public class rawBtn : MonoBehaviour {
 
@@ -20,7 +21,7 @@ public class rawBtn : MonoBehaviour {
         
     }
 
-    private IEnumerator Wt()
+    private IEnumerator PlayCamera()
     {
         // Waiting one frame defers camera start until after OnEnable returns.
         yield return null;
@@ -70,7 +71,7 @@ public class rawBtn : MonoBehaviour {
         if (! PermisionRequest()) return;
         //тригерим корутину, которая запускает камеру.
         //запускал не сразу, а с ожиданием кадра, потому что требовалась задержка
-        StartCoroutine(Wt());
+        StartCoroutine(PlayCamera());
     }
 
     private bool PermisionRequest()
