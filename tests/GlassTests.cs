@@ -66,7 +66,7 @@ public class GlassTests : GameTest
         using var subscription = popFruitHanddler.drop.Subscribe(_ =>
         {
             var fruit = GameUI.Instance.ReturnList.Last();
-            drops.Add((fruit, fruit.transform.position, Time.time, SoundController.Instance.src.GetElementAtName("coktail_splash").isPlaying));
+            drops.Add((fruit, fruit.transform.position, Time.time, Sound("coktail_splash").isPlaying));
         });
         var drink = EnterGame(0);
         var (left, right) = (drink.LeftBordToCreate.position, drink.RightBordToCreate.position);
@@ -106,9 +106,9 @@ public class GlassTests : GameTest
         handler.MaxFruitCount = 2;
         drink.isEmpty = true;
         handler.Inst(Fruits.Get("Ice"), TipeAddingScores.none, 0, true);
-        Assert.True(SoundController.Instance.src.GetElementAtName("empty_ice").isPlaying);
+        Assert.True(Sound("empty_ice").isPlaying);
         handler.Inst(Fruits.Get("Lime"), TipeAddingScores.none, 0);
-        Assert.True(SoundController.Instance.src.GetElementAtName("coktail_empty").isPlaying);
+        Assert.True(Sound("coktail_empty").isPlaying);
         for (int i = 0; i < 3; i++) handler.Inst(Fruits.Get("Lime"), TipeAddingScores.none, 0);
         Assert.Equal(2, GameUI.Instance.ReturnList.Count);
     }
